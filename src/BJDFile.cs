@@ -8,6 +8,14 @@ public partial class BJDFile : IDisposable
 	//	外部で保持されているのは CBJDFile データクラスのポインタのみ
 	private unsafe CBJDFile*	p_bjd;
 
+	//	生成する
+	public unsafe BJDFile()
+		{ p_bjd = NativeMethods.bjd_New(); }
+
+	//	ファイナライザ
+	~BJDFile()
+		{ Dispose( false ); }
+
 	//	文書ファイルを開く
 	[return: MarshalAs( UnmanagedType.U1 )]
 	public unsafe bool	OpenDocument( string docName )
@@ -163,6 +171,20 @@ public partial class BJDFile : IDisposable
 		finally
 			{
 			Marshal.FreeHGlobal( pM1 );
+			}
+		}
+
+	//	破棄する
+	private void	DestroyInstance()
+		{ FinalizeInstance(); }
+
+	//	一度だけ削除する
+	private unsafe void	FinalizeInstance()
+		{
+		if ( p_bjd != null )
+			{
+			NativeMethods.bjd_Delete( p_bjd );
+			p_bjd = null;
 			}
 		}
 

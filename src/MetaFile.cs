@@ -8,6 +8,14 @@ public partial class MetaFile : IDisposable
 	//	外部で保持されているのは CMetaFile データクラスのポインタのみ
 	private unsafe CMetaFile* p_meta;
 
+	//	生成する
+	public unsafe MetaFile()
+		{ p_meta = NativeMethods.meta_New(); }
+
+	//	ファイナライザ
+	~MetaFile()
+		{ Dispose( false ); }
+
 	//	線分描画する
 	public unsafe void	DrawLine( int x1 , int y1 , int x2 , int y2 )
 		{ NativeMethods.meta_DrawLine( p_meta , x1 , y1 , x2 , y2 ); }
@@ -77,6 +85,20 @@ public partial class MetaFile : IDisposable
 	//	読み込み済みメタファイルを描画
 	public unsafe void	Play( int hDC , int nTop , int nLeft , int nWidth , int nHeight )
 		{ NativeMethods.meta_Play( p_meta , hDC , nTop , nLeft , nWidth , nHeight ); }
+
+	//	破棄する
+	private void	DestroyInstance()
+		{ FinalizeInstance(); }
+
+	//	一度だけ削除する
+	private unsafe void	FinalizeInstance()
+		{
+		if ( p_meta != null )
+			{
+			NativeMethods.meta_Delete( p_meta );
+			p_meta = null;
+			}
+		}
 
 	/// <summary>
 	/// Lets corrupted-state exceptions raised during native teardown be handled on this path.

@@ -8,6 +8,14 @@ public partial class RunApp : IDisposable
 	//	外部で保持されているのは CRunApp データクラスのポインタのみ
 	private unsafe CRunApp* p_runApp;
 
+	//	生成する
+	public unsafe RunApp()
+		{ p_runApp = NativeMethods.run_New(); }
+
+	//	ファイナライザ
+	~RunApp()
+		{ Dispose( false ); }
+
 	//	アプリケーションDLLをロードする
 	public unsafe int LoadAppDll( string appName, int hWnd, string progPath, string inpFileName, string runOpt, int nNum )
 	{	
@@ -31,6 +39,20 @@ public partial class RunApp : IDisposable
 		Marshal.FreeHGlobal( pM4 );
 		}
 	}
+
+	//	破棄する
+	private void	DestroyInstance()
+		{ FinalizeInstance(); }
+
+	//	一度だけ削除する
+	private unsafe void	FinalizeInstance()
+		{
+		if ( p_runApp != null )
+			{
+			NativeMethods.run_Delete( p_runApp );
+			p_runApp = null;
+			}
+		}
 
 	[HandleProcessCorruptedStateExceptions]
 	protected virtual void	Dispose( [MarshalAs( UnmanagedType.U1 )] bool disposing )
