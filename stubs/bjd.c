@@ -58,8 +58,12 @@ static int walk( const char *doc , const char *name , FILE *out , const int *r ,
 			fprintf( out , dxf ? "0\nLINE\n8\n0\n10\n%d\n20\n%d\n11\n%d\n21\n%d\n" : "line %d %d %d %d\n" ,
 				map( r , wh , 0 , x1 ) , map( r , wh , 1 , y1 ) , map( r , wh , 0 , x2 ) , map( r , wh , 1 , y2 ) );
 		else if ( sscanf( doc , "text %d %d %n" , &x1 , &y1 , &n ) == 2 )
+			{
+			//	An empty text ends the line: its skipped blanks must not run into the next one
+			n = n < len ? n : len;
 			fprintf( out , dxf ? "0\nTEXT\n8\n0\n10\n%d\n20\n%d\n40\n10\n1\n%.*s\n" : "text %d %d %.*s\n" ,
 				map( r , wh , 0 , x1 ) , map( r , wh , 1 , y1 ) , len - n , doc + n );
+			}
 		else if ( !dxf && len )
 			fprintf( out , "%.*s\n" , len , doc );
 		}

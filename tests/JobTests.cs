@@ -85,12 +85,13 @@ public class JobTests
 		meta.SetFont( "Sans" , 12 , true );
 		meta.DrawLine( 0 , 0 , 100 , 100 );
 		meta.Text( 5 , 5 , "Caption" );
+		meta.Text( 6 , 6 , "" );
 		bjd.OnDrawDC( meta.GetHDC() , "side" );
 		meta.CopyToClipboard( 1 );
 		using MetaFile played = new MetaFile();
 		Assert.Equal( 1 , played.Read( "clipboard.txt" ) );
 		played.Play( 4 , 10 , 20 , 50 , 200 );
-		Assert.Equal( "width 2\nfont Sans 12 1\nline 20 10 70 210\ntext 22 20 Caption\nline 22 20 42 200\n" , Drawn( 4 ) );
+		Assert.Equal( "width 2\nfont Sans 12 1\nline 20 10 70 210\ntext 22 20 Caption\ntext 23 22 \nline 22 20 42 200\n" , Drawn( 4 ) );
 		Assert.Equal( 0 , played.Read( "missing.txt" ) );
 		}
 
