@@ -22,32 +22,32 @@ public partial class BJDFile : IDisposable
 		{
 		// Converted with the system ANSI code page. Characters outside it do not survive, and a
 		// null name becomes IntPtr.Zero.
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( docName );
+		IntPtr pDocName = Marshal.StringToHGlobalAnsi( docName );
 		try
 			{
 			// The native call reports success as a nonzero int, which is mapped here to a one-byte
 			// bool.
-			return ((NativeMethods.bjd_OpenDocument( p_bjd, (sbyte*)pM1 ) != 0));
+			return ((NativeMethods.bjd_OpenDocument( p_bjd, (sbyte*)pDocName ) != 0));
 			}
 		finally
 			{
 			// Freed as soon as the call returns, so the native side must copy the name and not
 			// keep the pointer.
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pDocName );
 			}
 		}
 
 	//	描画する
 	public unsafe void	OnDraw( int hWnd , string drawName )
 		{
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( drawName );
+		IntPtr pDrawName = Marshal.StringToHGlobalAnsi( drawName );
 		try
 			{
-			NativeMethods.bjd_OnDraw( p_bjd , hWnd , (sbyte*)pM1 );
+			NativeMethods.bjd_OnDraw( p_bjd , hWnd , (sbyte*)pDrawName );
 			}
 		finally
 			{
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pDrawName );
 			}
 		}
 	/// <summary>
@@ -55,14 +55,14 @@ public partial class BJDFile : IDisposable
 	/// </summary>
 	public unsafe void	OnDrawDC( int hDC , string drawName )
 		{
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( drawName );
+		IntPtr pDrawName = Marshal.StringToHGlobalAnsi( drawName );
 		try
 			{
-			NativeMethods.bjd_OnDrawDC( p_bjd , hDC , (sbyte*)pM1 );
+			NativeMethods.bjd_OnDrawDC( p_bjd , hDC , (sbyte*)pDrawName );
 			}
 		finally
 			{
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pDrawName );
 			}
 		}
 
@@ -76,14 +76,14 @@ public partial class BJDFile : IDisposable
 		{
 		// nSize is passed separately from the ANSI buffer, so it has to describe the converted
 		// byte data rather than the string's char count.
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( data );
+		IntPtr pData = Marshal.StringToHGlobalAnsi( data );
 		try
 			{
-			return ((NativeMethods.bjd_SetDocumentData( p_bjd , (sbyte*)pM1 , nSize ) != 0));
+			return ((NativeMethods.bjd_SetDocumentData( p_bjd , (sbyte*)pData , nSize ) != 0));
 			}
 		finally
 			{
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pData );
 			}
 		}
 
@@ -95,49 +95,49 @@ public partial class BJDFile : IDisposable
 	[return: MarshalAs( UnmanagedType.U1 )]
 	public unsafe bool	OpenDocumentEx( string docName, string appName )
 		{
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( docName );
-		IntPtr pM2 = Marshal.StringToHGlobalAnsi( appName );
+		IntPtr pDocName = Marshal.StringToHGlobalAnsi( docName );
+		IntPtr pAppName = Marshal.StringToHGlobalAnsi( appName );
 		try
 			{
 			// Both strings stay allocated until the native call returns.
-			return ((NativeMethods.bjd_OpenDocumentEx( p_bjd , (sbyte*)pM1 , (sbyte*)pM2 ) != 0));
+			return ((NativeMethods.bjd_OpenDocumentEx( p_bjd , (sbyte*)pDocName , (sbyte*)pAppName ) != 0));
 			}
 		finally
 			{
 			// Freed in reverse order of allocation. FreeHGlobal ignores IntPtr.Zero, so a null
 			// argument is harmless here.
-			Marshal.FreeHGlobal( pM2 );
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pAppName );
+			Marshal.FreeHGlobal( pDocName );
 			}
 		}
 
 	//	文書の指定画面をビットマップに描画する
 	public unsafe void	OnDrawEx( int hDC, string drawName, int left, int top, int width, int height )
 		{
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( drawName );
+		IntPtr pDrawName = Marshal.StringToHGlobalAnsi( drawName );
 		try
 			{
-			NativeMethods.bjd_OnDrawEx( p_bjd , hDC , (sbyte*)pM1 , left , top , width , height );
+			NativeMethods.bjd_OnDrawEx( p_bjd , hDC , (sbyte*)pDrawName , left , top , width , height );
 			}
 		finally
 			{
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pDrawName );
 			}
 		}
 
 	//	文書の指定画面の縦横比を取得する
 	public unsafe float	GetRatio( string drawName )
 		{
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( drawName );
+		IntPtr pDrawName = Marshal.StringToHGlobalAnsi( drawName );
 		try
 			{
 			// The value is returned as computed natively. No check for zero or negative ratios is
 			// made here.
-			return( NativeMethods.bjd_GetRatio( p_bjd , (sbyte*)pM1 ) );
+			return( NativeMethods.bjd_GetRatio( p_bjd , (sbyte*)pDrawName ) );
 			}
 		finally
 			{
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pDrawName );
 			}
 		}
 
@@ -145,17 +145,17 @@ public partial class BJDFile : IDisposable
 	[return: MarshalAs( UnmanagedType.U1 )]
 	public unsafe bool	Export2DXF( string drawName, string DXFFileName )
 		{
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( drawName );
-		IntPtr pM2 = Marshal.StringToHGlobalAnsi( DXFFileName );
+		IntPtr pDrawName = Marshal.StringToHGlobalAnsi( drawName );
+		IntPtr pDXFFileName = Marshal.StringToHGlobalAnsi( DXFFileName );
 		try
 			{
 			// A nonzero result means the DXF file was written.
-			return ((NativeMethods.bjd_Export2DXF( p_bjd , (sbyte*)pM1 , (sbyte*)pM2 ) != 0));
+			return ((NativeMethods.bjd_Export2DXF( p_bjd , (sbyte*)pDrawName , (sbyte*)pDXFFileName ) != 0));
 			}
 		finally
 			{
-			Marshal.FreeHGlobal( pM2 );
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pDXFFileName );
+			Marshal.FreeHGlobal( pDrawName );
 			}
 		}
 
@@ -163,14 +163,14 @@ public partial class BJDFile : IDisposable
 	[return: MarshalAs( UnmanagedType.U1 )]
 	public unsafe bool	SaveDocument( string docName )
 		{
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( docName );
+		IntPtr pDocName = Marshal.StringToHGlobalAnsi( docName );
 		try
 			{
-			return ((NativeMethods.bjd_SaveDocument( p_bjd , (sbyte*)pM1 ) != 0));
+			return ((NativeMethods.bjd_SaveDocument( p_bjd , (sbyte*)pDocName ) != 0));
 			}
 		finally
 			{
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pDocName );
 			}
 		}
 

@@ -25,14 +25,14 @@ public partial class MetaFile : IDisposable
 		{
 		// ANSI conversion, so text outside the system code page is replaced before it reaches the
 		// metafile.
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( text );
+		IntPtr pText = Marshal.StringToHGlobalAnsi( text );
 		try
 			{
-			NativeMethods.meta_Text( p_meta , left , top , (sbyte*)pM1 );
+			NativeMethods.meta_Text( p_meta , left , top , (sbyte*)pText );
 			}
 		finally
 			{
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pText );
 			}
 		}
 
@@ -51,15 +51,15 @@ public partial class MetaFile : IDisposable
 	//	フォントを設定
 	public unsafe void	SetFont( string fontName , short FontSize , [MarshalAs( UnmanagedType.U1 )] bool FontBold )
 		{ 
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( fontName );
+		IntPtr pFontName = Marshal.StringToHGlobalAnsi( fontName );
 		try
 			{
 			// The native side takes bold as an int, either 1 or 0.
-			NativeMethods.meta_SetFont( p_meta , (sbyte*)pM1 , FontSize , ( (FontBold) ? 1 : 0) );
+			NativeMethods.meta_SetFont( p_meta , (sbyte*)pFontName , FontSize , ( (FontBold) ? 1 : 0) );
 			}
 		finally
 			{
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pFontName );
 			}
 		}
 
@@ -70,15 +70,15 @@ public partial class MetaFile : IDisposable
 	//	メタファイル読み込み
 	public unsafe int		Read( string fileName )
 		{
-		IntPtr pM1 = Marshal.StringToHGlobalAnsi( fileName );
+		IntPtr pFileName = Marshal.StringToHGlobalAnsi( fileName );
 		try
 			{
 			// The native status is passed through unchanged.
-			return( NativeMethods.meta_Read( p_meta , (sbyte*)pM1 ) );
+			return( NativeMethods.meta_Read( p_meta , (sbyte*)pFileName ) );
 			}
 		finally
 			{
-			Marshal.FreeHGlobal( pM1 );
+			Marshal.FreeHGlobal( pFileName );
 			}
 		}
 

@@ -19,24 +19,24 @@ public partial class RunApp : IDisposable
 	//	アプリケーションDLLをロードする
 	public unsafe int LoadAppDll( string appName, int hWnd, string progPath, string inpFileName, string runOpt, int nNum )
 	{	
-	IntPtr pM4 = Marshal.StringToHGlobalAnsi( appName );
-	IntPtr pM1 = Marshal.StringToHGlobalAnsi( progPath );
-	IntPtr pM2 = Marshal.StringToHGlobalAnsi( inpFileName );
-	IntPtr pM3 = Marshal.StringToHGlobalAnsi( runOpt );
+	IntPtr pAppName = Marshal.StringToHGlobalAnsi( appName );
+	IntPtr pProgPath = Marshal.StringToHGlobalAnsi( progPath );
+	IntPtr pInpFileName = Marshal.StringToHGlobalAnsi( inpFileName );
+	IntPtr pRunOpt = Marshal.StringToHGlobalAnsi( runOpt );
 	try
 		{
 		// All four strings stay valid only for the duration of this call, and nNum is passed
 		// through unchanged.
-		return( NativeMethods.run_LoadAppDll( p_runApp, (sbyte*)pM4, hWnd, (sbyte*)pM1, (sbyte*)pM2, (sbyte*)pM3, nNum ) );
+		return( NativeMethods.run_LoadAppDll( p_runApp, (sbyte*)pAppName, hWnd, (sbyte*)pProgPath, (sbyte*)pInpFileName, (sbyte*)pRunOpt, nNum ) );
 		}
 	finally
 		{
 		// Freed in reverse order of allocation. Null arguments become IntPtr.Zero, which
 		// FreeHGlobal ignores.
-		Marshal.FreeHGlobal( pM3 );
-		Marshal.FreeHGlobal( pM2 );
-		Marshal.FreeHGlobal( pM1 );
-		Marshal.FreeHGlobal( pM4 );
+		Marshal.FreeHGlobal( pRunOpt );
+		Marshal.FreeHGlobal( pInpFileName );
+		Marshal.FreeHGlobal( pProgPath );
+		Marshal.FreeHGlobal( pAppName );
 		}
 	}
 
