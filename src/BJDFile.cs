@@ -27,7 +27,7 @@ public partial class BJDFile : IDisposable
 			{
 			// The native call reports success as a nonzero int, which is mapped here to a one-byte
 			// bool.
-			return ((NativeMethods.bjd_OpenDocument( p_bjd, (sbyte*)pDocName ) != 0));
+			return( NativeMethods.bjd_OpenDocument( p_bjd, (sbyte*)pDocName ) != 0 );
 			}
 		finally
 			{
@@ -79,7 +79,7 @@ public partial class BJDFile : IDisposable
 		IntPtr pData = Marshal.StringToHGlobalAnsi( data );
 		try
 			{
-			return ((NativeMethods.bjd_SetDocumentData( p_bjd , (sbyte*)pData , nSize ) != 0));
+			return( NativeMethods.bjd_SetDocumentData( p_bjd , (sbyte*)pData , nSize ) != 0 );
 			}
 		finally
 			{
@@ -100,7 +100,7 @@ public partial class BJDFile : IDisposable
 		try
 			{
 			// Both strings stay allocated until the native call returns.
-			return ((NativeMethods.bjd_OpenDocumentEx( p_bjd , (sbyte*)pDocName , (sbyte*)pAppName ) != 0));
+			return( NativeMethods.bjd_OpenDocumentEx( p_bjd , (sbyte*)pDocName , (sbyte*)pAppName ) != 0 );
 			}
 		finally
 			{
@@ -150,7 +150,7 @@ public partial class BJDFile : IDisposable
 		try
 			{
 			// A nonzero result means the DXF file was written.
-			return ((NativeMethods.bjd_Export2DXF( p_bjd , (sbyte*)pDrawName , (sbyte*)pDXFFileName ) != 0));
+			return( NativeMethods.bjd_Export2DXF( p_bjd , (sbyte*)pDrawName , (sbyte*)pDXFFileName ) != 0 );
 			}
 		finally
 			{
@@ -166,7 +166,7 @@ public partial class BJDFile : IDisposable
 		IntPtr pDocName = Marshal.StringToHGlobalAnsi( docName );
 		try
 			{
-			return ((NativeMethods.bjd_SaveDocument( p_bjd , (sbyte*)pDocName ) != 0));
+			return( NativeMethods.bjd_SaveDocument( p_bjd , (sbyte*)pDocName ) != 0 );
 			}
 		finally
 			{

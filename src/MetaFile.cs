@@ -55,7 +55,7 @@ public partial class MetaFile : IDisposable
 		try
 			{
 			// The native side takes bold as an int, either 1 or 0.
-			NativeMethods.meta_SetFont( p_meta , (sbyte*)pFontName , FontSize , ( (FontBold) ? 1 : 0) );
+			NativeMethods.meta_SetFont( p_meta , (sbyte*)pFontName , FontSize , FontBold ? 1 : 0 );
 			}
 		finally
 			{
