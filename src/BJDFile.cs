@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
 public partial class BJDFile : IDisposable
@@ -188,7 +187,6 @@ public partial class BJDFile : IDisposable
 			}
 		}
 
-	[HandleProcessCorruptedStateExceptions]
 	protected virtual void	Dispose( [MarshalAs( UnmanagedType.U1 )] bool disposing )
 		{
 		// Disposing is true only from Dispose(). Otherwise this runs from the finalizer, where

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
 public partial class MetaFile : IDisposable
@@ -100,10 +99,6 @@ public partial class MetaFile : IDisposable
 			}
 		}
 
-	/// <summary>
-	/// Lets corrupted-state exceptions raised during native teardown be handled on this path.
-	/// </summary>
-	[HandleProcessCorruptedStateExceptions]
 	protected virtual void	Dispose( [MarshalAs( UnmanagedType.U1 )] bool disposing )
 		{
 		// Explicit disposal destroys the instance, while the finalizer path only finalizes it.

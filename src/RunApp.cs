@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
 public partial class RunApp : IDisposable
@@ -54,7 +53,6 @@ public partial class RunApp : IDisposable
 			}
 		}
 
-	[HandleProcessCorruptedStateExceptions]
 	protected virtual void	Dispose( [MarshalAs( UnmanagedType.U1 )] bool disposing )
 		{
 		if ( disposing )
